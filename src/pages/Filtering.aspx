@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="database1.pages.Filtering" %>
+
+<!DOCTYPE html>
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>Filtering</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:ScriptManager ID="ScriptManager1" runat="server" />
+        <a href="../Default.aspx">Home</a>
+        <h2>Players of the chosen team</h2>
+        <asp:UpdatePanel ID="UpdatePanel1" runat="server">
+            <ContentTemplate>
+                <asp:RadioButtonList ID="rblDB" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="rblDB_SelectedIndexChanged">
+                    <asp:ListItem Selected="True">SQLServer</asp:ListItem>
+                    <asp:ListItem>Access</asp:ListItem>
+                </asp:RadioButtonList>
+                Team: <asp:DropDownList ID="ddTeams" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddTeams_SelectedIndexChanged" />
+                <asp:GridView ID="gvPlayers" runat="server" />
+                <asp:TextBox ID="txtMsg" runat="server" TextMode="MultiLine" Rows="10" Columns="100" />
+            </ContentTemplate>
+        </asp:UpdatePanel>
+    </form>
+</body>
+</html>
