@@ -160,7 +160,18 @@ namespace Stubs
             return text.ToString();
         }
 
-        //COLMETADATA: whole numbers as INTN, dates as DATETIMN, fractions as FLTN, the rest NVARCHAR
+        //TDS type of a column: whole numbers INTN, dates DATETIMN, fractions FLTN, the rest NVARCHAR
+        static byte TdsType(Type type)
+        {
+            if (type == typeof(int) || type == typeof(bool))
+                return 0x26;
+            if (type == typeof(DateTime))
+                return 0x6f;
+            if (type == typeof(double) || type == typeof(decimal))
+                return 0x6d;
+            return 0xe7;
+        }
+
         static void WriteColumns(BinaryWriter answer, DataTable table)
         {
             answer.Write((byte)0x81);
@@ -169,19 +180,15 @@ namespace Stubs
             {
                 answer.Write(0);
                 answer.Write((short)1); //nullable
-                Type type = column.DataType;
-                if (type == typeof(int) || type == typeof(bool))
-                    answer.Write(new byte[] { 0x26, 4 });
-                else if (type == typeof(DateTime))
-                    answer.Write(new byte[] { 0x6f, 8 });
-                else if (type == typeof(double) || type == typeof(decimal))
-                    answer.Write(new byte[] { 0x6d, 8 });
-                else
+                byte type = TdsType(column.DataType);
+                answer.Write(type);
+                if (type == 0xe7)
                 {
-                    answer.Write((byte)0xe7);
                     answer.Write((short)8000);
                     answer.Write(Collation);
                 }
+                else
+                    answer.Write((byte)(type == 0x26 ? 4 : 8));
                 WriteBVarChar(answer, column.ColumnName);
             }
         }
@@ -192,35 +199,27 @@ namespace Stubs
             foreach (DataColumn column in table.Columns)
             {
                 object value = row[column];
-                Type type = column.DataType;
-                if (type == typeof(int) || type == typeof(bool))
-                {
-                    answer.Write((byte)(value is DBNull ? 0 : 4));
-                    if (!(value is DBNull))
-                        answer.Write(Convert.ToInt32(value));
-                }
-                else if (type == typeof(DateTime))
-                {
-                    answer.Write((byte)(value is DBNull ? 0 : 8));
-                    if (!(value is DBNull))
-                    {
-                        TimeSpan since = (DateTime)value - new DateTime(1900, 1, 1);
-                        answer.Write(since.Days);
-                        answer.Write((uint)((since - TimeSpan.FromDays(since.Days)).TotalMilliseconds * 0.3));
-                    }
-                }
-                else if (type == typeof(double) || type == typeof(decimal))
-                {
-                    answer.Write((byte)(value is DBNull ? 0 : 8));
-                    if (!(value is DBNull))
-                        answer.Write(Convert.ToDouble(value));
-                }
-                else
+                byte type = TdsType(column.DataType);
+                if (type == 0xe7)
                 {
                     string text = value is DBNull ? null : Convert.ToString(value);
                     answer.Write((ushort)(text == null ? 0xffff : 2 * text.Length));
                     if (text != null)
                         answer.Write(Encoding.Unicode.GetBytes(text));
+                    continue;
+                }
+                answer.Write((byte)(value is DBNull ? 0 : type == 0x26 ? 4 : 8));
+                if (value is DBNull)
+                    continue;
+                if (type == 0x26)
+                    answer.Write(Convert.ToInt32(value));
+                else if (type == 0x6d)
+                    answer.Write(Convert.ToDouble(value));
+                else
+                {
+                    TimeSpan since = (DateTime)value - new DateTime(1900, 1, 1);
+                    answer.Write(since.Days);
+                    answer.Write((uint)((since - TimeSpan.FromDays(since.Days)).TotalMilliseconds * 0.3));
                 }
             }
         }
@@ -271,15 +270,16 @@ namespace Stubs
         static void WriteMessage(Stream stream, byte[] data)
         {
             byte id = 1;
-            for (int pos = 0; pos < data.Length || pos == 0; pos += 4088, id++)
+            int pos = 0;
+            do
             {
                 int length = Math.Min(4088, data.Length - pos);
-                bool last = pos + length >= data.Length;
-                stream.Write(new byte[] { 4, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8), 0, 0, id, 0 }, 0, 8);
+                bool last = pos + length == data.Length;
+                stream.Write(new byte[] { 4, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8), 0, 0, id++, 0 }, 0, 8);
                 stream.Write(data, pos, length);
-                if (last)
-                    break;
+                pos += length;
             }
+            while (pos < data.Length);
         }
     }
 }

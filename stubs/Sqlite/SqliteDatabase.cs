@@ -16,13 +16,16 @@ namespace Stubs
         const string DateForm = "yyyy-MM-dd HH:mm:ss";
         static readonly string[] DateInputs = { "M/d/yyyy", "M/d/yyyy H:mm:ss", "M/d/yyyy h:mm:ss tt", "yyyy-MM-dd", DateForm, "yyyy-MM-ddTHH:mm:ss" };
 
+        //Held while a database file is opened, so that it is created only once
+        static readonly object Opening = new object();
+
         //String literals, Access #date# literals and @names, in the order they stand in a statement
         static readonly Regex Tokens = new Regex(@"'(?:[^']|'')*'|#[^#']*#|@\w+");
 
         //Opens the database file, creating it from the schema on first use, with foreign keys on
         public static SqliteConnection Open(string file, string schema)
         {
-            lock (DateInputs)
+            lock (Opening)
             {
                 bool create = !File.Exists(file);
                 SqliteConnection conn = new SqliteConnection("Data Source=" + file);
