@@ -6,7 +6,7 @@ set -e
 cd "$(dirname "$0")"
 ROOT=$(pwd)
 PORT=${1:-8080}
-SQLPORT=$(sed -n 's/.*Data Source=127\.0\.0\.1,\([0-9]*\).*/\1/p' src/Web.config)
+SQLPORT=$(sed -n 's/.*Data Source=127\.0\.0\.1,\([0-9]*\).*/\1/p' src/Web.config | head -n 1)
 if [ ! -f src/bin/database1.dll ] || [ ! -f stubs/SqlServer/bin/SqlServer.exe ]; then
     dotnet build database1.sln
 fi

@@ -37,6 +37,9 @@ namespace database1.Tests
                 "txtJerNum_update", "45", "txtBDate_update", "1991-03-04", "btnUpdate", "Update Player");
             Assert.Equal("Update Successful", page.Text("lblPlayerUpdate"));
             Assert.Contains(playerID + " " + teamID + " Moved Bo 45 03/04/1991 00:00:00", page.Rows("gvPlayers"));
+
+            page = page.Post("txtPlayerID_update", "999", "btnUpdate", "Update Player");
+            Assert.Equal("Update Failed. Invalid PlayerID", page.Text("lblPlayerUpdate"));
         }
 
         [Fact]
@@ -69,6 +72,23 @@ namespace database1.Tests
                 "txtJerNum_insert", number, "txtBDate_insert", "1/1/1990", "btnInsertPlayer", "Insert Player");
             Assert.Equal("Insert Failed", page.Text("lblPlayerInsert"));
             Assert.DoesNotContain(page.Rows("gvPlayers"), r => r.Contains(" Nobody "));
+        }
+
+        [Fact]
+        public void Access_failures_close_their_connection()
+        {
+            Form page = Form.Get("pages/ActionQueries.aspx").Post("rblDB", "Access", "__EVENTTARGET", "rblDB$1");
+            page = page.Post("txtTeamID_insert", "999", "txtLName_insert", "Nobody", "txtJerNum_insert", "1", "btnInsertPlayer", "Insert Player");
+            Assert.Equal("Insert Failed", page.Text("lblPlayerInsert"));
+            Assert.Equal(0, Site.OpenHandles("database1.accdb"));
+
+            page = page.Post("txtPlayerID_update", "1", "txtTeamID_update", "999", "txtLName_update", "Adams", "txtJerNum_update", "7", "btnUpdate", "Update Player");
+            Assert.Equal("Update Failed", page.Text("lblPlayerUpdate"));
+            Assert.Equal(0, Site.OpenHandles("database1.accdb"));
+
+            page = page.Post("txtTeamIDDelete", "1", "btnDeleteTeam", "Delete Team");
+            Assert.Equal("Delete Failed. Team has Players", page.Text("lblTeamDelete"));
+            Assert.Equal(0, Site.OpenHandles("database1.accdb"));
         }
 
         [Fact]

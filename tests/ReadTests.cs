@@ -31,10 +31,12 @@ namespace database1.Tests
             Assert.Equal(db == "Access", shown.Text("txtMessage").Contains("BDate > #1/1/1995#"));
         }
 
-        [Fact]
-        public void ReadFilter_runs_a_custom_statement_and_reports_a_failing_one()
+        [Theory]
+        [InlineData("SQLServer")]
+        [InlineData("Access")]
+        public void ReadFilter_runs_a_custom_statement_and_reports_a_failing_or_changing_one(string db)
         {
-            Form custom = Form.Get("pages/ReadFilter.aspx").Post("radCustom", "radCustom", "__EVENTTARGET", "radCustom");
+            Form custom = Form.Get("pages/ReadFilter.aspx").Post("rblDB", db, "radCustom", "radCustom", "__EVENTTARGET", "radCustom");
             Form shown = custom.Post("txtSql", "SELECT LName, PNumber FROM Players WHERE TeamID = 2", "btnDisplay", "Display");
             Assert.Contains("Davis 4", shown.Rows("gvPlayers"));
             Assert.Null(shown.Text("lblError"));
@@ -43,6 +45,11 @@ namespace database1.Tests
             Assert.NotNull(failed.Text("lblError"));
             Assert.Contains("no such table: Playerz", failed.Text("txtMessage"));
             Assert.Empty(failed.Rows("gvPlayers"));
+            Assert.Equal(0, Site.OpenHandles("database1.accdb"));
+
+            Form refused = custom.Post("txtSql", "DELETE FROM Players WHERE LName = 'Hill'", "btnDisplay", "Display");
+            Assert.NotNull(refused.Text("lblError"));
+            Assert.Contains("Hill", custom.Post("txtSql", "SELECT LName FROM Players", "btnDisplay", "Display").Rows("gvPlayers"));
         }
     }
 }

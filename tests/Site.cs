@@ -47,6 +47,13 @@ namespace database1.Tests
             Process.Start("kill", start.Id.ToString()).WaitForExit();
             start.WaitForExit(10000);
         }
+
+        //How many handles this machine's processes hold open on the file of this name
+        public static int OpenHandles(string name)
+        {
+            Process ls = Process.Start(new ProcessStartInfo("bash", "-c \"ls -l /proc/[0-9]*/fd 2>/dev/null | grep -c /" + name + "$\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            return int.Parse(ls.StandardOutput.ReadToEnd());
+        }
     }
 
     [CollectionDefinition("Site")]

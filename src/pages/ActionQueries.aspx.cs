@@ -65,6 +65,7 @@ namespace database1.pages
             }
             catch (Exception ex)
             {
+                cmd.Connection.Close();
                 this.lblTeamInsert.Text = "Insert Failed";
                 this.lblTeamInsert.Visible = true;
                 this.txtMsg.Text += "\r\nTeam insertion error\r\n";
@@ -95,6 +96,7 @@ namespace database1.pages
                 }
                 catch (Exception ex)
                 {
+                    cmd.Connection.Close();
                     this.lblPlayerInsert.Text = "Insert Failed";
                     this.lblPlayerInsert.Visible = true;
                     this.txtMsg.Text = "Error adding player, TeamID probably incorrect\r\n";
@@ -121,12 +123,13 @@ namespace database1.pages
                 cmd.Connection.Close();
 
                 DisplayGridView(gvPlayers, "Players", rblDB.SelectedValue);
-                this.lblPlayerUpdate.Text = "Update Successful";
+                this.lblPlayerUpdate.Text = rows == 0 ? "Update Failed. Invalid PlayerID" : "Update Successful";
                 this.lblPlayerUpdate.Visible = true;
                 this.txtMsg.Text += "Players updated: " + rows.ToString() + "\r\n";
             }
             catch (Exception ex)
             {
+                cmd.Connection.Close();
                 this.lblPlayerUpdate.Text = "Update Failed";
                 this.lblPlayerUpdate.Visible = true;
                 this.txtMsg.Text += "\r\nPlayer update error\r\n";
@@ -168,6 +171,7 @@ namespace database1.pages
             }
             catch (Exception ex)
             {
+                cmd.Connection.Close();
                 this.lblPlayerDelete.Text = "Delete Failed. Unknown Error";
                 this.lblPlayerDelete.Visible = true;
                 this.txtMsg.Text = "Delete Failed. Unknown Error\r\n";
@@ -207,6 +211,7 @@ namespace database1.pages
             }
             catch (Exception ex)
             {
+                cmd.Connection.Close();
                 this.lblTeamDelete.Text = "Delete Failed. Team has Players";
                 this.lblTeamDelete.Visible = true;
                 this.txtMsg.Text = "Delete Failed. Players exist on Team\r\n";

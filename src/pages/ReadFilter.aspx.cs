@@ -25,6 +25,9 @@ namespace database1.pages
             //Otherwise, set the cmd.CommandText to the select from the radio button list
             if (radCustom.Checked)
             {
+                //A typed statement runs on a connection that can only read
+                cmd.Connection.ConnectionString = System.Configuration.ConfigurationManager.ConnectionStrings[
+                    rblDB.SelectedValue.Equals("SQLServer") ? "ConnectionStringSqlServerReadOnly" : "ConnectionStringAccessReadOnly"].ConnectionString;
                 cmd.CommandText = this.txtSql.Text;
             }
             else
@@ -57,6 +60,7 @@ namespace database1.pages
             }
             catch (Exception ex)
             {
+                cmd.Connection.Close();
                 this.lblError.Visible = true;
                 this.txtMessage.Text += "\r\nGridView Display error\r\n";
                 this.txtMessage.Text += ex.ToString();

@@ -18,12 +18,14 @@ namespace System.Data.OleDb
         public string ConnectionString { get; set; }
         public ConnectionState State { get; private set; }
 
-        //Opens the Data Source, |DataDirectory| being the site's App_Data beside database1.sql
+        //Opens the Data Source, |DataDirectory| being the site's App_Data beside database1.sql;
+        //  with Mode=Read, for reading only
         public void Open()
         {
             DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = ConnectionString };
             string file = ((string)builder["Data Source"]).Replace("|DataDirectory|", AppDomain.CurrentDomain.GetData("DataDirectory") + "/").Replace('\\', '/');
-            Sqlite = SqliteDatabase.Open(file, Path.Combine(Path.GetDirectoryName(file), "database1.sql"));
+            bool readOnly = builder.ContainsKey("Mode") && builder["Mode"].Equals("Read");
+            Sqlite = SqliteDatabase.Open(file, Path.Combine(Path.GetDirectoryName(file), "database1.sql"), readOnly);
             State = ConnectionState.Open;
         }
 
@@ -72,8 +74,8 @@ namespace System.Data.OleDb
             List<KeyValuePair<string, object>> values = new List<KeyValuePair<string, object>>();
             foreach (SqliteParameter p in parameters.Parameters)
                 values.Add(new KeyValuePair<string, object>(p.ParameterName, p.Value));
-            SqliteCommand cmd = SqliteDatabase.Command(((OleDbConnection)Connection).Sqlite, CommandText, values, true);
-            return SqliteDatabase.Execute(cmd, out rowsAffected);
+            using (SqliteCommand cmd = SqliteDatabase.Command(((OleDbConnection)Connection).Sqlite, CommandText, values, true))
+                return SqliteDatabase.Execute(cmd, out rowsAffected);
         }
 
         public void Dispose() { }

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server, which cannot run here: a small TDS server on 127.0.0.1 that speaks enough of
 // the protocol for Mono's SqlClient (PRELOGIN, LOGIN7, SQL batches and sp_executesql RPCs) and hands
-// each statement to SQLite through stubs/Sqlite.
+// each statement to SQLite through stubs/Sqlite. The login database1 owns the database; any other may only read.
 // Usage: mono SqlServer.exe <port> <schema .sql> <database file>
 using System;
 using System.Collections.Generic;
@@ -18,11 +18,13 @@ namespace Stubs
     {
         //SQL_Latin1_General_CP1_CI_AS
         static readonly byte[] Collation = { 0x09, 0x04, 0xd0, 0x00, 0x34 };
-        static SqliteConnection database;
+        const string Owner = "database1";
+        static SqliteConnection database, reader;
 
         public static void Main(string[] args)
         {
-            database = SqliteDatabase.Open(args[2], args[1]);
+            database = SqliteDatabase.Open(args[2], args[1], false);
+            reader = SqliteDatabase.Open(args[2], args[1], true);
             TcpListener listener = new TcpListener(IPAddress.Loopback, int.Parse(args[0]));
             listener.Start();
             Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:" + args[0]);
@@ -39,6 +41,7 @@ namespace Stubs
             using (client)
             {
                 Stream stream = client.GetStream();
+                SqliteConnection connection = database;
                 byte type;
                 byte[] request;
                 while ((request = ReadMessage(stream, out type)) != null)
@@ -48,8 +51,10 @@ namespace Stubs
                     {
                         answer.Write(new byte[] { 0, 0, 11, 0, 6, 1, 0, 17, 0, 1, 0xff, 11, 0, 0, 0, 0, 0, 2 });
                     }
-                    else if (type == 0x10) //LOGIN7: any login is taken
+                    else if (type == 0x10) //LOGIN7: any login is taken, one other than the owner's for reading only
                     {
+                        if (Encoding.Unicode.GetString(request, BitConverter.ToUInt16(request, 40), 2 * BitConverter.ToUInt16(request, 42)) != Owner)
+                            connection = reader;
                         answer.Write(new byte[] { 0xe3, 8, 0, 7, 5 });
                         answer.Write(Collation);
                         answer.Write((byte)0);
@@ -62,7 +67,7 @@ namespace Stubs
                     }
                     else if (type == 0x01 || type == 0x03) //SQL batch or RPC
                     {
-                        Run(answer, request, type == 0x03);
+                        Run(answer, request, type == 0x03, connection);
                     }
                     else //attention and anything else: done
                     {
@@ -73,8 +78,8 @@ namespace Stubs
             }
         }
 
-        //Runs a batch's text, or sp_executesql's statement with its parameters
-        static void Run(BinaryWriter answer, byte[] request, bool rpc)
+        //Runs a batch's text, or sp_executesql's statement with its parameters, on the login's connection
+        static void Run(BinaryWriter answer, byte[] request, bool rpc, SqliteConnection connection)
         {
             int pos = BitConverter.ToInt32(request, 0); //past ALL_HEADERS
             string sql;
@@ -100,9 +105,9 @@ namespace Stubs
             {
                 int rowsAffected;
                 DataTable table;
-                lock (database)
+                lock (connection)
                 {
-                    table = SqliteDatabase.Execute(SqliteDatabase.Command(database, sql, parameters, false), out rowsAffected);
+                    table = SqliteDatabase.Execute(SqliteDatabase.Command(connection, sql, parameters, false), out rowsAffected);
                 }
                 if (table.Columns.Count == 0)
                 {

@@ -22,13 +22,16 @@ namespace Stubs
         //String literals, Access #date# literals and @names, in the order they stand in a statement
         static readonly Regex Tokens = new Regex(@"'(?:[^']|'')*'|#[^#']*#|@\w+");
 
-        //Opens the database file, creating it from the schema on first use, with foreign keys on
-        public static SqliteConnection Open(string file, string schema)
+        //Opens the database file, creating it from the schema on first use, with foreign keys on;
+        //  readOnly opens it for reading only, once it is there
+        public static SqliteConnection Open(string file, string schema, bool readOnly)
         {
             lock (Opening)
             {
+                if (readOnly && !File.Exists(file))
+                    Open(file, schema, false).Close();
                 bool create = !File.Exists(file);
-                SqliteConnection conn = new SqliteConnection("Data Source=" + file);
+                SqliteConnection conn = new SqliteConnection("Data Source=" + file + (readOnly ? ";Read Only=True" : ""));
                 conn.Open();
                 using (SqliteCommand cmd = conn.CreateCommand())
                 {
