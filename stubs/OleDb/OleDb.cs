@@ -74,8 +74,8 @@ namespace System.Data.OleDb
             List<KeyValuePair<string, object>> values = new List<KeyValuePair<string, object>>();
             foreach (SqliteParameter p in parameters.Parameters)
                 values.Add(new KeyValuePair<string, object>(p.ParameterName, p.Value));
-            using (SqliteCommand cmd = SqliteDatabase.Command(((OleDbConnection)Connection).Sqlite, CommandText, values, true))
-                return SqliteDatabase.Execute(cmd, out rowsAffected);
+            SqliteCommand cmd = SqliteDatabase.Command(((OleDbConnection)Connection).Sqlite, CommandText, values, true);
+            return SqliteDatabase.Execute(cmd, out rowsAffected);
         }
 
         public void Dispose() { }

@@ -72,10 +72,12 @@ namespace Stubs
             return cmd;
         }
 
-        //Runs a command and reads all its rows, so that its connection may close before its reader
+        //Runs a command and reads all its rows, so that its connection may close before its reader;
+        //  the command is disposed, so that closing its connection closes the file
         public static DataTable Execute(SqliteCommand cmd, out int rowsAffected)
         {
             DataTable table = new DataTable();
+            using (cmd)
             using (SqliteDataReader dr = cmd.ExecuteReader())
             {
                 for (int i = 0; i < dr.FieldCount; i++)
