@@ -44,7 +44,7 @@ namespace database1.pages
 
                     //Displaying the cmd.CommandText string changed for Access
                     this.txtMessage.Text += "Using Access, date delimiter changed:\r\n";
-                    this.txtMessage.Text += cmd.CommandText.ToString() + "\r\n";
+                    this.txtMessage.Text += cmd.CommandText + "\r\n";
                 }
             }
 
